@@ -1,0 +1,47 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using eInfo.data;
+
+namespace eInfo.sys
+{
+	/// <summary>
+	/// Page that hands the whole menu tree to its markup, which reads the encoded string from
+	/// allNodes.
+	/// </summary>
+	public class select : System.Web.UI.Page
+	{
+		//存储树节点信息
+		public string allNodes;
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			DB MyDB = new DB();
+			// Reloaded on every request, including postbacks. This is an empty string if the query
+			// fails.
+			allNodes=MyDB.getAllNodes();
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		///		设计器支持所需的方法 - 不要使用代码编辑器修改
+		///		此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}
