@@ -1,0 +1,85 @@
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+
+namespace eInfo.Tests
+{
+	/// <summary>
+	/// A browser for the tests: keeps cookies, follows redirects and posts a page's form back with
+	/// the fields a browser would send (hidden, text, checked boxes, selected options).
+	/// </summary>
+	public class Web
+	{
+		static readonly string Root = Environment.GetEnvironmentVariable("EINFO_URL") ?? "http://127.0.0.1:8080";
+		readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
+		public Uri Url;
+		public string Html;
+
+		public static Web SignIn(string user, string password)
+		{
+			var web = new Web();
+			web.Get("/eInfo/login.aspx");
+			web.Post("Username", user, "Password", password, "ImageButton1.x", "1", "ImageButton1.y", "1");
+			return web;
+		}
+
+		public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(Url ?? new Uri(Root), path)));
+
+		public byte[] Bytes(string path) => http.GetByteArrayAsync(new Uri(Url, path)).Result;
+
+		// Posts the current form with these name/value pairs in place of the page's own; a value of
+		// null leaves the field out. A file goes in as ("name", fileName, bytes) through PostFile.
+		public string Post(params string[] fields) => PostFile(null, null, null, fields);
+
+		public string PostFile(string fileField, string fileName, byte[] data, params string[] fields)
+		{
+			var form = new MultipartFormDataContent();
+			var values = new System.Collections.Generic.Dictionary<string, string>();
+			foreach (Match m in Regex.Matches(Html, @"<input[^>]*>|<select.*?</select>|<textarea.*?</textarea>", RegexOptions.Singleline))
+			{
+				string tag = m.Value, name = Attr(tag, "name"), type = Attr(tag, "type") ?? "text";
+				if (name == null) continue;
+				if (tag.StartsWith("<select"))
+				{
+					var option = Regex.Match(tag, "<option[^>]*selected[^>]*>");
+					values[name] = Attr(option.Success ? option.Value : Regex.Match(tag, "<option[^>]*>").Value, "value");
+				}
+				else if (tag.StartsWith("<textarea"))
+					values[name] = WebUtility.HtmlDecode(Regex.Match(tag, ">(.*)</textarea>", RegexOptions.Singleline).Groups[1].Value);
+				else if (type == "hidden" || type == "text" || type == "password" || (type == "checkbox" && tag.Contains("checked")))
+					values[name] = Attr(tag, "value") ?? "";
+			}
+			for (int i = 0; i < fields.Length; i += 2)
+				values[fields[i]] = fields[i + 1];
+			foreach (var v in values)
+				if (v.Value != null)
+					form.Add(new StringContent(v.Value), v.Key);
+			if (fileField != null)
+				form.Add(new ByteArrayContent(data), fileField, fileName);
+			string action = WebUtility.HtmlDecode(Attr(Regex.Match(Html, "<form[^>]*>").Value, "action"));
+			return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, action)) { Content = form });
+		}
+
+		// The name of the control in this page's form whose name ends so, in the row that holds text.
+		public string Control(string text, string suffix)
+		{
+			int row = Html.IndexOf(text);
+			var m = Regex.Match(Html.Substring(row), "name=\"([^\"]*" + Regex.Escape(suffix) + ")\"");
+			return m.Groups[1].Value;
+		}
+
+		string Send(HttpRequestMessage request)
+		{
+			var response = http.SendAsync(request).Result;
+			Url = response.RequestMessage.RequestUri;
+			return Html = response.Content.ReadAsStringAsync().Result;
+		}
+
+		static string Attr(string tag, string name)
+		{
+			var m = Regex.Match(tag, "\\b" + name + "=\"([^\"]*)\"");
+			return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
+		}
+	}
+}
