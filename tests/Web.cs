@@ -61,12 +61,19 @@ namespace eInfo.Tests
 			return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, action)) { Content = form });
 		}
 
-		// The name of the control in this page's form whose name ends so, in the row that holds text.
-		public string Control(string text, string suffix)
+		// The table row of this page that holds the text, or null.
+		public string Row(string text)
 		{
-			int row = Html.IndexOf(text);
-			var m = Regex.Match(Html.Substring(row), "name=\"([^\"]*" + Regex.Escape(suffix) + ")\"");
-			return m.Groups[1].Value;
+			foreach (Match m in Regex.Matches(Html, "<tr.*?</tr>", RegexOptions.Singleline))
+				if (m.Value.Contains(">" + text + "<")) return m.Value;
+			return null;
+		}
+
+		// Clicks the image button whose name ends so in the row that holds the text.
+		public string Click(string text, string suffix)
+		{
+			string name = Regex.Match(Row(text), "name=\"([^\"]*" + Regex.Escape(suffix) + ")\"").Groups[1].Value;
+			return Post(name + ".x", "1", name + ".y", "1");
 		}
 
 		string Send(HttpRequestMessage request)
