@@ -112,6 +112,9 @@ namespace eInfo.sys
 
 		private void MyDataGrid_ItemCreated(object sender, DataGridItemEventArgs e)
 		{
+			// 表头和分页行没有删除按钮；在其中查找会使其排序、翻页按钮在回发时找不到
+			if (e.Item.ItemType==ListItemType.Header || e.Item.ItemType==ListItemType.Pager)
+				return;
 			System.Web.UI.WebControls.Image ib=(System.Web.UI.WebControls.Image)e.Item.FindControl("ib_delete");
             
 			if(!Object.Equals(ib,null))
