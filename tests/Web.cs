@@ -76,6 +76,13 @@ namespace eInfo.Tests
 			return Post(name + ".x", "1", name + ".y", "1");
 		}
 
+		// Follows the postback link with this text in the row that holds rowText, as a browser's click does.
+		public string PostBack(string rowText, string linkText)
+		{
+			var m = Regex.Match(Row(rowText), "__doPostBack\\((?:'|&#39;)([^'&]*)(?:'|&#39;),(?:'|&#39;)([^'&]*)(?:'|&#39;)\\)\">" + Regex.Escape(linkText) + "<");
+			return Post("__EVENTTARGET", m.Groups[1].Value, "__EVENTARGUMENT", m.Groups[2].Value);
+		}
+
 		string Send(HttpRequestMessage request)
 		{
 			var response = http.SendAsync(request).Result;
