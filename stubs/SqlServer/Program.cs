@@ -35,7 +35,7 @@ static class Program
 class Param
 {
 	public string Name;
-	public bool Output;
+	public bool Output, Missing;
 	public object Value;
 }
 
@@ -287,7 +287,8 @@ class Session
 		int n = m[p++];
 		r.Name = Encoding.Unicode.GetString(m, p, n * 2).TrimStart('@');
 		p += n * 2;
-		r.Output = (m[p++] & 1) != 0;
+		r.Output = (m[p] & 1) != 0;
+		r.Missing = (m[p++] & 2) != 0;
 		byte t = m[p++];
 		switch (t)
 		{
@@ -420,6 +421,7 @@ class Session
 			{
 				var param = ps.FirstOrDefault(y => y.Name.Equals(name, StringComparison.OrdinalIgnoreCase))
 					?? throw new Exception("Must declare the scalar variable \"@" + name + "\".");
+				if (param.Missing) throw new Exception("The parameterized query expects the parameter '@" + name + "', which was not supplied.");
 				names.Add(name);
 				values.Add(param.Value);
 				k = names.Count - 1;
