@@ -35,9 +35,9 @@ namespace Webs.Manage
 		{
 			type=Request.Params["type"];
 
+			if (IsPostBack)
+				return;
 			DB MyDB=new DB();
-			// The category list is filled on every load, including postbacks, with no IsPostBack
-			// check. A postback therefore re-adds the items after view state has restored them.
 			DataTable dt=MyDB.SearchDT("select id,name from infotype order by id ");
 
 			// SearchDT returns null on failure, and this loop would then throw.
@@ -114,9 +114,8 @@ namespace Webs.Manage
 				}
 				else
 				{
-					// Field values are appended without URL encoding, so a name containing '&' or
-					// '=' breaks up the query string.
-					string  searchStr1="Name="+txtName.Text.Trim();
+					// The name is URL-encoded, so a name containing '&' or '=' stays one value.
+					string  searchStr1="Name="+Server.UrlEncode(txtName.Text.Trim());
 					string  searchStr3="&byear="+txtBeginYear.Text.Trim();
 					string  searchStr4="&bmonth="+dropBeginMonth.SelectedItem.Value.ToString().Trim();
 					string  searchStr5="&bday="+dropBeginDay.SelectedItem.Value.ToString().Trim();

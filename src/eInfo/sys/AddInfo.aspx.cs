@@ -22,6 +22,8 @@ using eInfo.data;
 		private int FileLength = 0;
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+            if (IsPostBack)
+                return;
             eInfo.data.DB mydb = new eInfo.data.DB();
             DataTable dt = mydb.SearchDT("select id,name from infotype order by id ");
             for (int i = 0; i < dt.Rows.Count; i++)

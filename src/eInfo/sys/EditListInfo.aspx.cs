@@ -183,7 +183,7 @@ namespace eInfo.sys
 			string filedate=e.Item.Cells[5].Text.Trim();
 			string type=e.Item.Cells[1].Text.Trim();
 
-			string str="EditInfo.aspx?type="+type+"&Name="+des+"&fileDate="+filedate+"&id="+id;
+			string str="EditInfo.aspx?type="+Server.UrlEncode(type)+"&Name="+Server.UrlEncode(des)+"&fileDate="+Server.UrlEncode(filedate)+"&id="+id;
 			Response.Redirect(str);
 		}
 
