@@ -102,7 +102,7 @@ case "${1:-}" in
 		start_all keep
 		echo "eInfo: http://127.0.0.1:$WEB_PORT/eInfo/login.aspx (Ctrl-C stops)"
 		trap 'exit 0' INT TERM
-		while true; do sleep 3600; done
+		while true; do sleep 3600 & wait $!; done
 		;;
 	test)
 		trap stop EXIT
