@@ -56,7 +56,11 @@ namespace eInfo.Tests
 				if (v.Value != null)
 					form.Add(new StringContent(v.Value), v.Key);
 			if (fileField != null)
-				form.Add(new ByteArrayContent(data), fileField, fileName);
+			{
+				var file = new ByteArrayContent(data);
+				file.Headers.Add("Content-Disposition", "form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"");
+				form.Add(file);
+			}
 			string action = WebUtility.HtmlDecode(Attr(Regex.Match(Html, "<form[^>]*>").Value, "action"));
 			return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, action)) { Content = form });
 		}
