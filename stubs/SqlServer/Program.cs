@@ -368,17 +368,18 @@ class Session
 	{
 		var literals = new List<string>();
 		string masked = Regex.Replace(sql, "'(?:[^']|'')*'", x => { literals.Add(x.Value); return "\u0001" + (literals.Count - 1) + "\u0002"; });
+		string Unmask(string text) => Regex.Replace(text, "\u0001(\\d+)\u0002", x => literals[int.Parse(x.Groups[1].Value)]);
 		var statements = masked.Split(';').Where(x => x.Trim().Length > 0).ToList();
 		bool ok = true;
 		for (int i = 0; i < statements.Count && ok; i++)
 		{
 			var values = new List<object>();
 			string st = Rewrite(statements[i].Trim(), ps, values, out string pgTool);
-			st = Regex.Replace(st, "\u0001(\\d+)\u0002", x => literals[int.Parse(x.Groups[1].Value)]);
+			st = Unmask(st);
 			byte token = (byte)(inProc ? 0xFF : 0xFD);
 			int more = inProc || i < statements.Count - 1 ? 0x01 : 0;
 			if (pgTool != null)
-				ok = Tool(pgTool, values.Select(v => Convert.ToString(v, CultureInfo.InvariantCulture).Trim()).ToArray(), token, more);
+				ok = Tool(pgTool, values.Select(v => Unmask(Convert.ToString(v, CultureInfo.InvariantCulture)).Trim().Trim('\'')).ToArray(), token, more);
 			else if (st != "")
 				ok = Statement(st, values, token, more, false, out _);
 			else
@@ -431,9 +432,9 @@ class Session
 		if (pgTool != null)
 		{
 			// backup/restore arguments: a parameter's value, a literal, or a bare name
+			var args = st.Split(' ').Select(a => a.StartsWith("$") ? values[int.Parse(a[1..]) - 1] : a).ToList();
 			values.Clear();
-			foreach (var a in st.Split(' '))
-				values.Add(a.StartsWith("$") ? ps.First(y => y.Name.Equals(names[int.Parse(a[1..]) - 1], StringComparison.OrdinalIgnoreCase)).Value : a.Trim('\''));
+			values.AddRange(args);
 		}
 		return st;
 	}
