@@ -31,12 +31,12 @@ namespace eInfo.Tests
 		}
 
 		[Fact]
-		public void DateUtilAcceptsOnlyRealDates()
+		public void DateUtilAcceptsOnlyRealDatesOrAnEmptyYear()
 		{
 			Assert.True(DateUtil.ValidDate("2024", "2", "29"));
 			Assert.False(DateUtil.ValidDate("2023", "2", "29"));
 			Assert.False(DateUtil.ValidDate("2024", "13", "1"));
-			Assert.False(DateUtil.ValidDate("", "1", "1"));
+			Assert.True(DateUtil.ValidDate("", "1", "1"));
 			Assert.False(DateUtil.ValidDate("abc", "1", "1"));
 		}
 	}

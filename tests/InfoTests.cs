@@ -48,6 +48,10 @@ namespace eInfo.Tests
 			Assert.Contains("InfoDetail.aspx?id=", web.Row("年报" + tag));
 			Search("", "年报" + tag, first, "2024-4-1", "2024-4-30");
 			Assert.Null(web.Row("年报" + tag));
+			web.Get("/eInfo/sys/SchInfo.aspx");
+			web.Post("txtName", "年报" + tag, "DropDListType", first, "txtBeginYear", "", "txtEndYear", "", "Submit", "查询");
+			Assert.EndsWith("/ListInfo.aspx", web.Url.AbsolutePath);
+			Assert.NotNull(web.Row("年报" + tag));
 
 			Search("?type=modify", "年报" + tag, first, "2024-3-1", "2024-3-31");
 			web.PostBack("年报" + tag, "修改");

@@ -11,9 +11,11 @@ namespace eInfo.common
 		{
 		}
 
-		//年、月、日能否组成一个真实的日期
+		//年、月、日能否组成一个真实的日期；年份为空表示不限日期
 		public static bool ValidDate(string year, string month, string day)
 		{
+			if (year == "")
+				return true;
 			int y, m, d;
 			if (!int.TryParse(year, out y) || !int.TryParse(month, out m) || !int.TryParse(day, out d))
 				return false;
