@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -36,7 +37,7 @@ namespace eInfo.Tests
 		{
 			string first = Category("文档类" + tag), second = Category("其他类" + tag);
 			byte[] data = Encoding.UTF8.GetBytes("报告内容 " + tag);
-			Upload("年报" + tag, first, "2024-03-15", "r" + tag + ".txt", data);
+			Upload("年报" + tag, first, "2024-03-15", "r " + tag + "&b.txt", data);
 			Assert.EndsWith("/EditListInfo.aspx", web.Url.AbsolutePath);
 			Assert.NotNull(web.Row("年报" + tag));
 
@@ -66,7 +67,7 @@ namespace eInfo.Tests
 			web.Get(Regex.Match(row, "href=\"([^\"]*)\"").Groups[1].Value);
 			foreach (string shown in new[] { "季报" + tag, "其他类" + tag, "2024-05-20", data.Length + "字节", "新说明" + tag })
 				Assert.Contains(shown, web.Html);
-			Assert.Equal(data, web.Bytes(Regex.Match(web.Html, "<a href=([^>]*)>").Groups[1].Value));
+			Assert.Equal(data, web.Bytes(WebUtility.HtmlDecode(Regex.Match(web.Html, "<a href=\"([^\"]*)\">").Groups[1].Value)));
 		}
 
 		[Fact]

@@ -56,7 +56,7 @@ using System.IO;
 						w.Close();
 						fs.Close();
 
-						url="<a href=../temp/"+filename+">"+LbName.Text+"("+filename+")</a>"; //以链接方式打开显示文档
+						url="<a href=\"../temp/"+filename+"\">"+LbName.Text+"("+filename+")</a>"; //以链接方式打开显示文档
 					}
 				}
 				else
