@@ -29,7 +29,10 @@ namespace eInfo.Tests
 			Assert.False(db.checkUserExist(uid));
 			Assert.True(db.checkUserExist("admin"));
 
-			web.Post("file", "missing.bak", "Submit", "恢复");
+			string outside = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(backup)), "outside.bak");
+			Assert.True(db.DBback(outside, "eInfo"));
+			web.Post("file", "../outside.bak", "Submit", "恢复");
+			File.Delete(outside);
 			Assert.Contains("数据库恢复失败！", web.Html);
 		}
 	}

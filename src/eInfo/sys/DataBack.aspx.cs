@@ -62,7 +62,7 @@ namespace eInfo.sys
 		private void Submit_Click(object sender, System.EventArgs e)
 		{
 			string strPath = Server.MapPath("../DBBACKUP/");
-			string strFilename=strPath+this.file.Text;
+			string strFilename=strPath+System.IO.Path.GetFileName(this.file.Text);
 
 			string dbname=this.dbDropDownList.SelectedValue;
 			eInfo.data.DB mydata=new eInfo.data.DB();
