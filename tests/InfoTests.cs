@@ -78,6 +78,7 @@ namespace eInfo.Tests
 			Upload("乙" + tag, type, "2024-02-10", "b.txt", new byte[] { 2 });
 
 			Search("?type=modify", "&" + tag, type, "2024-1-1", "2024-12-31");
+			Assert.Contains("文档名称：&amp;" + tag + "；", web.Html);
 			Assert.NotNull(web.Row("甲&" + tag));
 			Assert.Null(web.Row("乙" + tag));
 

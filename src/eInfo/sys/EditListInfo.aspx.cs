@@ -61,7 +61,7 @@ namespace eInfo.sys
 				if ((Name!="")&&(Name!=null))
 				{
 					strCon[1]=" a.name like '%"+Name.Replace("'","''")+"%' ";
-					strSearch=strSearch+"文档名称："+Name+"；";
+					strSearch=strSearch+"文档名称："+Server.HtmlEncode(Name)+"；";
 					strConState=StringUtil.Set(strConState,1);
 				}
 				if ((kssjY!="")&&(kssjY!=null))
@@ -69,14 +69,14 @@ namespace eInfo.sys
 					strTj=kssjY+"-"+kssjM+"-"+kssjD;
 					strCon[2]=" a.filedate > '"+strTj.Replace("'","''")+"' ";
 					strConState=StringUtil.Set(strConState,2);
-					strSearch=strSearch+"开始时间："+strTj+"；";
+					strSearch=strSearch+"开始时间："+Server.HtmlEncode(strTj)+"；";
 				}
 				if ((jssjY!="")&&(jssjY!=null))
 				{
 					string jssjall=jssjY+"-"+jssjM+"-"+jssjD;
 					strCon[3]=" a.filedate < '"+jssjall.Replace("'","''")+"' ";
 					strConState=StringUtil.Set(strConState,3);
-					strSearch=strSearch+"结束时间："+jssjall+"；";
+					strSearch=strSearch+"结束时间："+Server.HtmlEncode(jssjall)+"；";
 				}
 				lblSearch.Text=strSearch;
 				
