@@ -50,7 +50,7 @@ using System.IO;
 					string savePath = Path.GetFullPath(Path.Combine(dir, filename));
 					if (savePath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase) && savePath.Length > basePath.Length)
 					{
-						FileStream fs =new FileStream(savePath,FileMode.OpenOrCreate,FileAccess.Write);
+						FileStream fs =new FileStream(savePath,FileMode.Create,FileAccess.Write);
 						BinaryWriter w = new BinaryWriter(fs);
 						w.Write(mbin);
 						w.Close();
