@@ -1,3 +1,4 @@
+using System.Net;
 using Xunit;
 
 namespace eInfo.Tests
@@ -12,6 +13,10 @@ namespace eInfo.Tests
 			string top = web.Get("../CommData/top.aspx");
 			Assert.Contains("管理员", top);
 			Assert.Contains("王经理", top);
+
+			foreach (Cookie cookie in web.Cookies.GetCookies(web.Url))
+				if (cookie.Name == "ASP.NET_SessionId") cookie.Expired = true;
+			Assert.Contains("欢迎您", web.Get("../CommData/top.aspx"));
 		}
 
 		[Fact]

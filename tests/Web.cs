@@ -12,9 +12,12 @@ namespace eInfo.Tests
 	public class Web
 	{
 		static readonly string Root = Environment.GetEnvironmentVariable("EINFO_URL") ?? "http://127.0.0.1:8080";
-		readonly HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
+		public readonly CookieContainer Cookies = new CookieContainer();
+		readonly HttpClient http;
 		public Uri Url;
 		public string Html;
+
+		public Web() => http = new HttpClient(new HttpClientHandler { CookieContainer = Cookies });
 
 		public static Web SignIn(string user, string password)
 		{

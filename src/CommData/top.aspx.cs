@@ -18,7 +18,7 @@ namespace CommData
 		{
 			// 在此处放置用户代码以初始化页面
 			user="<font color=black>欢迎您：</font>";
-			if (Session["admin"].ToString()=="0")
+			if (Convert.ToString(Session["admin"])=="0")
 			{
 				user+="[<font color=red>管理员</font>]";
 				
@@ -27,7 +27,7 @@ namespace CommData
 			{
 				user+="[<font color=blue>普通用户</font>]";
 			}
-			user+="<font color=black>"+Session["username"].ToString()+"</font>";
+			user+="<font color=black>"+Convert.ToString(Session["username"])+"</font>";
 		}
 
 		#region Web 窗体设计器生成的代码
