@@ -28,6 +28,12 @@ namespace eInfo.Tests
 			Assert.Contains("密码不正确", web.Html);
 			web.Get("/eInfo/sys/AddUser.aspx");
 			Assert.EndsWith("/eInfo/login.aspx", web.Url.AbsolutePath);
+
+			var db = new eInfo.data.DB();
+			db.SearchDT("alter function login rename to login_off");
+			try { web.Post("Username", "admin", "Password", "admin", "ImageButton1.x", "1", "ImageButton1.y", "1"); }
+			finally { db.SearchDT("alter function login_off rename to login"); }
+			Assert.Contains("登录失败", web.Html);
 		}
 
 		[Fact]

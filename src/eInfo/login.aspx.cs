@@ -80,7 +80,9 @@ namespace eInfo
 			catch(Exception ee)
 			{
 				string s=ee.Message;
-				Response.Redirect("main.htm");
+				string strJS = "<script language=JavaScript> ";
+				strJS += "alert('登录失败，请与管理员联系！')</script>";
+				RegisterStartupScript("Script", strJS);
 			}
 
 			

@@ -227,8 +227,14 @@ namespace eInfo.data
 			// Unlike the other methods, nothing here is caught, so a connection or procedure error
 			// propagates to the caller.
 			myConnection.Open();
-			proccmd.ExecuteNonQuery();
-			myConnection.Close();
+			try
+			{
+				proccmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				myConnection.Close();
+			}
 			//获取存储过程的返回值
 			string name=para3.Value.ToString();
 			string admin=para5.Value.ToString();
