@@ -11,7 +11,7 @@ namespace eInfo.Tests
 		{
 			var db = new DB();
 			string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-			db.InSertModuleInfo("2", "1", "p" + tag, "p.aspx");
+			db.InSertModuleInfo("2", "3", "p" + tag, "p.aspx");
 			string id = Array.Find(db.getAllNodes().Split(';'), n => n.Contains(",p" + tag + ",")).Split(',')[0];
 			db.InSertModuleInfo(id, "1", "c" + tag, "c.aspx");
 
@@ -21,6 +21,8 @@ namespace eInfo.Tests
 			Assert.Contains("value=\"p.aspx\"", web.Html);
 			Assert.Contains("value=\"2\"", web.Html);
 			Assert.Contains("value=\"信息管理\"", web.Html);
+			Assert.Contains("<option selected=\"selected\" value=\"3\">3</option>", web.Html);
+			Assert.Contains("<option value=\"1\">1</option>", web.Html);
 
 			web.Post("MenuName", "n" + tag, "Seq", "5", "Submit", "保存");
 			Assert.EndsWith("/ListMenu.aspx", web.Url.AbsolutePath);

@@ -37,8 +37,7 @@ namespace eInfo.sys
 					DataTable dt = mydata.GetModuleInfo(menuId);
 					MenuName.Text=dt.Rows[0][0].ToString();
 					fatherId.Text=dt.Rows[0][1].ToString();
-					Seq.SelectedItem.Value=dt.Rows[0][2].ToString();
-					Seq.SelectedItem.Text=dt.Rows[0][2].ToString();
+					Seq.SelectedValue=dt.Rows[0][2].ToString();
 					url.Text=dt.Rows[0][3].ToString();
 
 					fatherName.Text=mydata.GetFName(menuId);
