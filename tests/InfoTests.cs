@@ -102,6 +102,8 @@ namespace eInfo.Tests
 			string type = Category("文档类" + tag);
 			Upload("无文件" + tag, type, "2024-01-10", "", new byte[0]);
 			Assert.Contains("请选择要上传的资料", web.Html);
+			Upload("坏日期" + tag, type, "2024-02-30", "a.txt", new byte[] { 1 });
+			Assert.Contains("保存失败", web.Html);
 			Assert.Single(Regex.Matches(web.Html, ">文档类" + tag + "<"));
 
 			Search("", tag, type, "2023-2-30", "2024-1-1");

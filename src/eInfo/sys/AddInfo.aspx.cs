@@ -91,8 +91,19 @@ using eInfo.data;
 				comInfo.Parameters.Add("@filedate",SqlDbType.DateTime).Value =Request.Form["txtFileDate"].ToString();	//资料日期
 
 				myCon.Open();
-				comInfo.ExecuteNonQuery();
-				myCon.Close();
+				try
+				{
+					comInfo.ExecuteNonQuery();
+				}
+				catch
+				{
+					Response.Write("<script>alert('对不起，保存失败')</script>");
+					return;
+				}
+				finally
+				{
+					myCon.Close();
+				}
 				Response.Write("<script>alert('保存成功')</script>");
 				Response.Redirect("EditListInfo.aspx");
 			}
