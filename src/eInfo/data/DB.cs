@@ -109,6 +109,7 @@ namespace eInfo.data
 			}
 			catch
 			{
+				myConnection.Close();
 				return false;
 			}
 		}
@@ -158,6 +159,7 @@ namespace eInfo.data
 			}
 			catch(Exception ee)
 			{
+				myConnection.Close();
 				// Returns true even when no row matched olduserid, because the affected row count
 				// is not checked.
 				return false;
@@ -186,6 +188,7 @@ namespace eInfo.data
 			}
 			catch
 			{
+				myConnection.Close();
 				return false;
 			}
 			// Returns true even when nothing was deleted, including when the id was null and was
@@ -398,6 +401,7 @@ namespace eInfo.data
 			}
 			catch(Exception ee)
 			{
+				myConnection.Close();
 				return false;
 			}
 			return true;
@@ -441,6 +445,7 @@ namespace eInfo.data
 			}
 			catch(Exception ee)
 			{
+				myConnection.Close();
 				return false;
 			}
 			return true;
@@ -561,6 +566,7 @@ namespace eInfo.data
 			}
 			catch
 			{
+				myConnection.Close();
 				return false;
 			}
 		}
@@ -597,6 +603,7 @@ namespace eInfo.data
 			catch(Exception ee)
 			{
 				String strE=ee.Message;
+				myConnection.Close();
 				return false;
 			}
 		}
@@ -623,6 +630,7 @@ namespace eInfo.data
 			}
 			catch
 			{
+				myConnection.Close();
 				return false;
 			}
 			return true;
@@ -648,6 +656,7 @@ namespace eInfo.data
 			}
 			catch
 			{
+				myConnection.Close();
 				return false;
 			}
 			return true;
@@ -717,6 +726,7 @@ namespace eInfo.data
 			}
 			catch(Exception ee)
 			{
+				myConnection.Close();
 				return false;
 			}
 		}
