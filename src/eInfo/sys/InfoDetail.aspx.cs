@@ -31,6 +31,8 @@ using System.IO;
 				if (!IsPostBack)
 				{
 					DataTable dt =mydb.GetInfo(strid);
+					if (dt==null || dt.Rows.Count==0)
+						return;
 					LbName.Text = dt.Rows[0][0].ToString();
 					LbType.Text =dt.Rows[0][1].ToString();
 					LbDate.Text =dt.Rows[0][3].ToString();
