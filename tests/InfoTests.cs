@@ -32,6 +32,9 @@ namespace eInfo.Tests
 				"txtEndYear", e[0], "dropEndMonth", e[1], "dropEndDay", e[2], "Submit", "查询");
 		}
 
+		// Follows the detail page's download link.
+		byte[] Download() => web.Bytes(WebUtility.HtmlDecode(Regex.Match(web.Html, "<a href=\"([^\"]*)\">").Groups[1].Value));
+
 		[Fact]
 		public void DocumentIsUploadedFoundEditedAndDownloaded()
 		{
@@ -67,11 +70,11 @@ namespace eInfo.Tests
 			web.Get(Regex.Match(row, "href=\"([^\"]*)\"").Groups[1].Value);
 			foreach (string shown in new[] { "季报" + tag, "其他类" + tag, "2024-05-20", data.Length + "字节", "新说明" + tag })
 				Assert.Contains(shown, web.Html);
-			Assert.Equal(data, web.Bytes(WebUtility.HtmlDecode(Regex.Match(web.Html, "<a href=\"([^\"]*)\">").Groups[1].Value)));
+			Assert.Equal(data, Download());
 
 			Upload("短" + tag, second, "2024-05-21", "r " + tag + "&b.txt", new byte[] { 7 });
 			web.Get("InfoDetail.aspx?id=" + Regex.Match(web.Row("短" + tag), "<td>(\\d+)</td>").Groups[1].Value);
-			Assert.Equal(new byte[] { 7 }, web.Bytes(WebUtility.HtmlDecode(Regex.Match(web.Html, "<a href=\"([^\"]*)\">").Groups[1].Value)));
+			Assert.Equal(new byte[] { 7 }, Download());
 		}
 
 		[Fact]
