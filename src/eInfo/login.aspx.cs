@@ -77,9 +77,8 @@ namespace eInfo
 				System.Web.Security.FormsAuthentication.RedirectFromLoginPage(username,false);
 				Response.Redirect("main.htm");
 			}
-			catch(Exception ee)
+			catch
 			{
-				string s=ee.Message;
 				string strJS = "<script language=JavaScript> ";
 				strJS += "alert('登录失败，请与管理员联系！')</script>";
 				RegisterStartupScript("Script", strJS);

@@ -157,7 +157,7 @@ namespace eInfo.data
 				myConnection.Close();
 				return true;
 			}
-			catch(Exception ee)
+			catch
 			{
 				myConnection.Close();
 				// Returns true even when no row matched olduserid, because the affected row count
@@ -299,9 +299,8 @@ namespace eInfo.data
 				}
 				return retStr;
 			}
-			catch(Exception ee)
+			catch
 			{
-				String strEr=ee.Message;
 				// On failure the rows built so far are returned, so a partial tree can reach the
 				// page.
 				return retStr;
@@ -329,9 +328,8 @@ namespace eInfo.data
 				// that into null.
 				return ds1.Tables["menu"].Rows[0][0].ToString();
 			}
-			catch(Exception ee)
+			catch
 			{
-				String strEr=ee.Message;
 				return null;
 			}
 		}
@@ -354,7 +352,7 @@ namespace eInfo.data
 				od.Fill(ds1,"menu");
 				return ds1.Tables["menu"];
 			}
-			catch(Exception ee)
+			catch
 			{
 				
 				return null;
@@ -399,7 +397,7 @@ namespace eInfo.data
 				myCommand.ExecuteNonQuery();
 				myConnection.Close();
 			}
-			catch(Exception ee)
+			catch
 			{
 				myConnection.Close();
 				return false;
@@ -443,7 +441,7 @@ namespace eInfo.data
 				myCommand.ExecuteNonQuery();
 				myConnection.Close();
 			}
-			catch(Exception ee)
+			catch
 			{
 				myConnection.Close();
 				return false;
@@ -502,9 +500,8 @@ namespace eInfo.data
 				myConnection.Close();
 				
 			}
-			catch(Exception errMess)
+			catch
 			{
-				String errorStr = errMess.Message;
 				mytran.Rollback();
 				return false;
 			}
@@ -600,9 +597,8 @@ namespace eInfo.data
 				myConnection.Close();
 				return true;
 			}
-			catch(Exception ee)
+			catch
 			{
-				String strE=ee.Message;
 				myConnection.Close();
 				return false;
 			}
@@ -724,7 +720,7 @@ namespace eInfo.data
 				myConnection.Close();
 				return true;
 			}
-			catch(Exception ee)
+			catch
 			{
 				myConnection.Close();
 				return false;
@@ -752,7 +748,7 @@ namespace eInfo.data
 				myCommand.ExecuteNonQuery();
 				myConnection.Close();
 			}
-			catch(Exception ee)
+			catch
 			{
 				myConnection.Close();
 				return false;
@@ -787,7 +783,7 @@ namespace eInfo.data
 				myCommand.ExecuteNonQuery();
 				myConnection.Close();
 			}
-			catch(Exception ee)
+			catch
 			{
 				myConnection.Close();
 				return false;
@@ -872,9 +868,8 @@ namespace eInfo.data
 				myConnection.Close();
 				return menuTable;
 			}
-			catch(Exception ee)
+			catch
 			{
-				string ss=ee.Message;
 				return null;
 			}
 			finally
@@ -902,9 +897,8 @@ namespace eInfo.data
 				// inside the DataSet.
 				return ds.Tables[0].DefaultView;
 			}
-			catch(Exception ee)
+			catch
 			{
-				string ss=ee.Message;
 				return null;
 			}
 		}
@@ -923,9 +917,8 @@ namespace eInfo.data
 				myAdapter.Fill(ds,"11");
 				return ds.Tables[0];
 			}
-			catch(Exception ee)
+			catch
 			{
-				string ss=ee.Message;
 				return null;
 			}
 		}
