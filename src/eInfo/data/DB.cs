@@ -155,13 +155,13 @@ namespace eInfo.data
 				myConnection.Open();
 				myCommand.ExecuteNonQuery();
 				myConnection.Close();
+				// Returns true even when no row matched olduserid, because the affected row count
+				// is not checked.
 				return true;
 			}
 			catch
 			{
 				myConnection.Close();
-				// Returns true even when no row matched olduserid, because the affected row count
-				// is not checked.
 				return false;
 			}
 		}
