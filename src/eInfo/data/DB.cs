@@ -22,7 +22,7 @@ namespace eInfo.data
 		public System.Data.DataTable GetUserInfo(string UserId)
 		{
 			// Fill opens and closes the connection itself, so no explicit Open is needed here.
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="select name,admin,password from tuser where userid=@userid";
 
 			try
@@ -47,7 +47,7 @@ namespace eInfo.data
 		//检查用户是否存在
 		public bool checkUserExist(string userid)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="select userid from tuser where userid=@userid";
 
 			try
@@ -80,7 +80,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public bool InsertUserInfo(string userid,string name,string password,string admin)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="insert into tuser(userid,name,admin,password) values(@userid ,@name,@admin,@password )" ;
 			
 			SqlCommand myCommand =new SqlCommand(str,myConnection);
@@ -127,7 +127,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public bool UpdateUserInfo(string userid,string name,string password,string admin,string olduserid)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			// The key column itself can be rewritten here, so olduserid locates the row and userid
 			// may give it a new id. When the two are equal, only the other columns change.
 			String str="update tuser set userid=@userid,name=@name,admin=@admin,password=@password where userid=@olduserid";
@@ -174,7 +174,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public bool DelUserInfo(string userid)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="delete from tuser where userid=@userid";
 			SqlCommand myCommand =new SqlCommand(str,myConnection);
 			myCommand.Parameters.Add(new SqlParameter("@userid",SqlDbType.VarChar,50));
@@ -200,7 +200,7 @@ namespace eInfo.data
 		public string[] Login(string loginid,string password)
 		{
 			string[] mess;
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			//创建存储过程命令
 			SqlCommand proccmd=new SqlCommand("Login",myConnection);
 			proccmd.CommandType=CommandType.StoredProcedure;
@@ -276,7 +276,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public string getAllNodes()
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			// Ordering by fatherid, then seq, keeps siblings together in menu order. A parent row
 			// is not guaranteed to come before its children.
 			String str = "select menuId, fatherid ,name from menu  order by fatherid, seq " ;
@@ -315,7 +315,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public string GetFName(string MenuId)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="select b.name  from menu a,menu b  where  a.fatherid=b.MenuId  and a.MenuId= @MenuId";
 			try
 			{
@@ -341,7 +341,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public System.Data.DataTable GetModuleInfo(string MenuId)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="select name,fatherid ,seq,menulink from menu where MenuId=@MenuId";
 			try
 			{
@@ -371,7 +371,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public bool UpdateModuleInfo(string MenuId,string fatherid,string seq,string name,string menulink)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="update menu set name=@name ,fatherid=@fatherid,seq=@seq ,menulink=@menulink where MenuId=@MenuId";
 			SqlCommand myCommand =new SqlCommand(str,myConnection);
 			myCommand.Parameters.Add(new SqlParameter("@name",SqlDbType.VarChar,100));
@@ -415,7 +415,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public bool InSertModuleInfo(string fatherid,string seq,string name,string menulink)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="insert menu(name,fatherid,seq,menulink) values(@name ,@fatherid,@seq ,@menulink)" ;
 			
 			SqlCommand myCommand =new SqlCommand(str,myConnection);
@@ -462,7 +462,7 @@ namespace eInfo.data
 			if(!int.TryParse(menuId,out nodeId))
 				return false;
 
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			
 			String str="delete from  menu where menuId="+nodeId;
 			SqlCommand myCommand =new SqlCommand(str,myConnection);
@@ -521,7 +521,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public System.Data.DataTable GetInfoTypeInfo(string Id)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="select id,name from InfoType where id=@id";
 			try
 			{
@@ -544,7 +544,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public bool InsertInfoTypeInfo(string name)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="insert into InfoType(name) values(@name)" ;
 			
 			SqlCommand myCommand =new SqlCommand(str,myConnection);
@@ -578,7 +578,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public bool UpdateInfoTypeInfo(string name,string id)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="update InfoType set name=@name where id=@id";
 			
 			SqlCommand myCommand =new SqlCommand(str,myConnection);
@@ -612,7 +612,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public bool DelInfoTypeInfo(string id)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="delete from Infotype where id=@id";
 			SqlCommand myCommand =new SqlCommand(str,myConnection);
 			myCommand.Parameters.Add(new SqlParameter("@id",SqlDbType.VarChar,50));
@@ -638,7 +638,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public bool DelInfo(string id)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="delete from Info where id=@id";
 			SqlCommand myCommand =new SqlCommand(str,myConnection);
 			myCommand.Parameters.Add(new SqlParameter("@id",SqlDbType.VarChar,50));
@@ -661,7 +661,7 @@ namespace eInfo.data
 
 		public System.Data.DataTable GetInfo(string Id)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			// return_ny formats filedate for display. The raw value is also returned as "date" for
 			// callers that need the actual DateTime.
 			String str="select a.name,b.name,a.des,dbo.return_ny(a.filedate) as filedate,a.filesize,a.content,a.filename,  a.filedate as date from info a,infotype b  where a.type=b.id and a.id=@id";
@@ -691,7 +691,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public bool UpdateInfo(string name,string des,string type,string date,string id)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="update Info set name=@name,des=@des,type=@type ,filedate=@filedate where id=@id";
 			
 			SqlCommand myCommand =new SqlCommand(str,myConnection);
@@ -728,7 +728,7 @@ namespace eInfo.data
 		}
 		public bool DBback(string path,string DBname)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			// Switching to master is needed because backing up or restoring a database cannot run
 			// while connected inside it. Restore additionally needs no other open connections to
 			// the target.
@@ -764,7 +764,7 @@ namespace eInfo.data
 		/// </summary>
 		public bool DBRestore(string path,string DBname)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="use master;";
 			str+="restore database @dbname from disk = @path;";
 			SqlCommand myCommand =new SqlCommand(str,myConnection);
@@ -795,7 +795,7 @@ namespace eInfo.data
 
 		public System.Data.DataTable getFirstMenu(string admin)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 
 			string sql;
             // An admin value of "0" sees every first-level menu entry. Any other value, including
@@ -830,7 +830,7 @@ namespace eInfo.data
 		/// <returns></returns>
 		public System.Data.DataTable getChild(string fatherid)
 		{
-			SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			// The same tree procedure is used by DelModuleInfo. The table and column names are
 			// passed to it as values.
 			SqlCommand myCommand =new SqlCommand("sp_getChild",myConnection);
@@ -889,7 +889,7 @@ namespace eInfo.data
 			// The query text is run exactly as given, so callers must build it with no user input.
 			try
 			{
-				SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+				SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 				SqlDataAdapter myAdapter =new SqlDataAdapter(strQuery,myConnection);
 				DataSet ds =new DataSet();
 				myAdapter.Fill(ds,"11");
@@ -911,7 +911,7 @@ namespace eInfo.data
 		{
 			try
 			{
-				SqlConnection myConnection =new SqlConnection((System.Configuration.ConfigurationSettings.AppSettings["ConnectionString"]));
+				SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 				SqlDataAdapter myAdapter =new SqlDataAdapter(strQuery,myConnection);
 				DataSet ds =new DataSet();
 				myAdapter.Fill(ds,"11");
