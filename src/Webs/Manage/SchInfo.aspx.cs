@@ -25,10 +25,6 @@ namespace Webs.Manage
 		protected System.Web.UI.WebControls.Button Submit;
 		protected System.Web.UI.WebControls.Label LblErr;
 
-		/// <summary>
-		/// Static, so one value is shared by every request in the application.
-		/// </summary>
-		private static DateTime date=new DateTime();
 		private string type;
 
 		private void Page_Load(object sender, System.EventArgs e)
