@@ -15,14 +15,14 @@ namespace eInfo.common
 		public static string Set(string sourceString, int index)
 		{
 
-			String returnStirng="";
+			String returnString="";
 			if (!(index >= sourceString.Length || index < 0))
 			{
 				String strLeft = sourceString.Substring(0, index);
 				String strRight = sourceString.Substring(index + 1);
-				returnStirng= (strLeft + "1" + strRight);
+				returnString= (strLeft + "1" + strRight);
 			}
-			return returnStirng;
+			return returnString;
 		}
 
 
