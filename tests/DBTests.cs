@@ -40,7 +40,7 @@ namespace eInfo.Tests
 
 		int NewNode(string father, string name)
 		{
-			Assert.True(db.InSertModuleInfo(father, "1", name, "x.aspx"));
+			Assert.True(db.InsertModuleInfo(father, "1", name, "x.aspx"));
 			string nodes = db.getAllNodes();
 			string entry = Array.Find(nodes.Split(';'), n => n.EndsWith("," + name + "," + father));
 			Assert.NotNull(entry);

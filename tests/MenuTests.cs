@@ -11,9 +11,9 @@ namespace eInfo.Tests
 		{
 			var db = new DB();
 			string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-			db.InSertModuleInfo("2", "3", "p" + tag, "p.aspx");
+			db.InsertModuleInfo("2", "3", "p" + tag, "p.aspx");
 			string id = Array.Find(db.getAllNodes().Split(';'), n => n.Contains(",p" + tag + ",")).Split(',')[0];
-			db.InSertModuleInfo(id, "1", "c" + tag, "c.aspx");
+			db.InsertModuleInfo(id, "1", "c" + tag, "c.aspx");
 
 			var web = Web.SignIn("admin", "admin");
 			web.Get("/eInfo/sys/EditMenu.aspx?menuId=" + id);

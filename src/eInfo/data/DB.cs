@@ -413,7 +413,7 @@ namespace eInfo.data
 		/// <param name="name"></param>
 		/// <param name="menulink"></param>
 		/// <returns></returns>
-		public bool InSertModuleInfo(string fatherid,string seq,string name,string menulink)
+		public bool InsertModuleInfo(string fatherid,string seq,string name,string menulink)
 		{
 			SqlConnection myConnection =new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			String str="insert menu(name,fatherid,seq,menulink) values(@name ,@fatherid,@seq ,@menulink)" ;
