@@ -71,8 +71,8 @@ namespace eInfo
 					return;
 				}
 
-				Session["username"]=loginstate[0].ToString();
-				Session["admin"]=loginstate[2].ToString();
+				Session["username"]=loginstate[0];
+				Session["admin"]=loginstate[2];
 				Session["userid"]=username;
 				System.Web.Security.FormsAuthentication.RedirectFromLoginPage(username,false);
 				Response.Redirect("main.htm");

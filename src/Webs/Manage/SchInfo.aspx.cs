@@ -70,8 +70,8 @@ namespace Webs.Manage
 		private bool IsValidEndDate()
 		{
 			string str = txtEndYear.Text.Trim();
-			string smonth =dropEndMonth.SelectedItem.Value.ToString();
-			string sday =dropEndDay.SelectedItem.Value.ToString();
+			string smonth =dropEndMonth.SelectedItem.Value;
+			string sday =dropEndDay.SelectedItem.Value;
 			//利用工具类
             if(DateUtil.ValidDate(str,smonth,sday))
 			{
@@ -84,8 +84,8 @@ namespace Webs.Manage
 		private bool IsValidBeginDate()
 		{
 			string str = txtBeginYear.Text.Trim();
-			string smonth =dropBeginMonth.SelectedItem.Value.ToString();
-			string sday =dropBeginDay.SelectedItem.Value.ToString();
+			string smonth =dropBeginMonth.SelectedItem.Value;
+			string sday =dropBeginDay.SelectedItem.Value;
 			if(DateUtil.ValidDate(str,smonth,sday))
 			{
 				return true;
@@ -113,11 +113,11 @@ namespace Webs.Manage
 					// The name is URL-encoded, so a name containing '&' or '=' stays one value.
 					string  searchStr1="Name="+Server.UrlEncode(txtName.Text.Trim());
 					string  searchStr3="&byear="+txtBeginYear.Text.Trim();
-					string  searchStr4="&bmonth="+dropBeginMonth.SelectedItem.Value.ToString().Trim();
-					string  searchStr5="&bday="+dropBeginDay.SelectedItem.Value.ToString().Trim();
+					string  searchStr4="&bmonth="+dropBeginMonth.SelectedItem.Value.Trim();
+					string  searchStr5="&bday="+dropBeginDay.SelectedItem.Value.Trim();
 					string  searchStr6="&eyear="+txtEndYear.Text.Trim();
-					string  searchStr7="&emonth="+dropEndMonth.SelectedItem.Value.ToString().Trim();
-					string  searchStr8="&eday="+dropEndDay.SelectedItem.Value.ToString().Trim();
+					string  searchStr7="&emonth="+dropEndMonth.SelectedItem.Value.Trim();
+					string  searchStr8="&eday="+dropEndDay.SelectedItem.Value.Trim();
 					string  searchStr10="&Type="+DropDListType.SelectedItem.Value;
 					string url;
                     // The "type" value read on load selects the target page. "modify" leads to the

@@ -27,7 +27,7 @@ namespace eInfo.sys
 			// 在此处放置用户代码以初始化页面
 			if (Request.Params["id"]!=null)
 			{
-				id=Request.Params["id"].ToString();
+				id=Request.Params["id"];
 			
 				if (!IsPostBack)
 				{
@@ -84,7 +84,7 @@ namespace eInfo.sys
 		{
 			string name=this.txbName.Text.Trim();
 			string des=this.txtDes.Text.Trim();
-			string type=this.DropDListType.SelectedItem.Value.ToString();
+			string type=this.DropDListType.SelectedItem.Value;
 			string fileDate=this.txtFileDate.Text.Trim();
 			
 			eInfo.data.DB mydata=new eInfo.data.DB();

@@ -23,7 +23,7 @@ namespace eInfo.sys
 			// 在此处放置用户代码以初始化页面
 			if (Request.Params["id"]!=null)
 			{
-				id=Request.Params["id"].ToString();
+				id=Request.Params["id"];
 				if (!IsPostBack)
 				{
 					eInfo.data.DB mydata=new eInfo.data.DB();

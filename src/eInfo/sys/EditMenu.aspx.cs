@@ -28,7 +28,7 @@ namespace eInfo.sys
 			// 在此处放置用户代码以初始化页面
 			if (Request.Params["menuId"]!=null)
 			{
-				menuId=Request.Params["menuId"].ToString();
+				menuId=Request.Params["menuId"];
 				if (!IsPostBack)
 				{
 					for (int i=1;i<20;i++)

@@ -30,7 +30,7 @@ namespace eInfo.sys
 			eInfo.data.DB mydata=new eInfo.data.DB();
 			if (Request.Params["userid"]!=null)
 			{
-				userid=Convert.ToString(Request.Params["userid"].ToString());	
+				userid=Request.Params["userid"];
 				olduserid=userid;
 				if (!IsPostBack)
 				{

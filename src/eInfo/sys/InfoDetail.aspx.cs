@@ -27,7 +27,7 @@ using System.IO;
 			DB mydb=new DB();
 			if (Request.Params["id"]!=null)
 			{
-				string strid=Request.Params["id"].ToString();
+				string strid=Request.Params["id"];
 				if (!IsPostBack)
 				{
 					DataTable dt =mydb.GetInfo(strid);
