@@ -83,7 +83,7 @@ namespace eInfo.sys
 				if (strConState!="0000")
 				{
 					strTj=" where ";
-					for(int i=0;i<4;i++)
+					for(int i=0;i<strCon.Length;i++)
 					{
 						if (strConState[i].ToString()=="1")
 							strTj=strTj+strCon[i]+" and ";
