@@ -179,7 +179,7 @@ class Session
 		db.Open();
 		EnvChange(1, BVar(database), BVar("master"));
 		EnvChange(7, BBytes(Collation), new byte[] { 0 });
-		EnvChange(4, BVar(PacketSize.ToString()), BVar("4096"));
+		EnvChange(4, BVar(PacketSize.ToString()), BVar(PacketSize.ToString()));
 		var prog = Encoding.Unicode.GetBytes("Microsoft SQL Server");
 		W(0xAD);
 		W16(1 + 4 + 1 + prog.Length + 4);
