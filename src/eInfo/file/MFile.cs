@@ -28,11 +28,10 @@ namespace eInfo.file
 		// 功能说明：该方法用于建立路径为FileName的文件 
 		public void CreateFile(string FileName) 
 		{ 
-			String strFileName=FileName; 
 			// 如果文件不存在，则建立新文件 
-			if (!File.Exists(strFileName)) 
+			if (!File.Exists(FileName)) 
 			{ 
-				FileStream f=File.Create(strFileName); 
+				FileStream f=File.Create(FileName); 
 				f.Close(); 
 			} 
 		} 
